@@ -8,14 +8,12 @@ using System.Windows.Forms;
 using Microsoft.Exchange.WebServices.Data;
 using System.Reflection;
 using System.Collections.Generic;
-using DevComponents.DotNetBar;
 using Office365Backup.Common;
 using Office365Backup.View;
 using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
-using DevComponents.DotNetBar.Controls;
 using System.Security;
 using System.Security.Cryptography;
 using System.Management.Automation;
@@ -26,7 +24,7 @@ using System.Diagnostics;
 using Office365Backup;
 using TORTEZA.SysMessagingItems;
 using System.Net;
-using TORTEZA.Reader2;
+using TORTEZA.Reader.Reader2;
 using Folder = Microsoft.Exchange.WebServices.Data.Folder;
 
 namespace Office365Backup.Presenter

@@ -14,7 +14,6 @@ using System.IO;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Xml.XPath;
-using Office365Backup.MessageConstants;
 namespace Office365Backup.View
 {
 	public partial class RestorationOption : UserControl
