@@ -200,7 +200,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public FindItemsResults<Item> FindItems(ItemView p_View)
         {
             return new FindItemsResults<Item>(Directory.GetFiles(Reach()).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(Item.FromFile).Where(i => i != null), p_View);
+                .Select(f => Item.FromFile(m_Service, f)).Where(i => i != null), p_View);
         }
 
         /// <summary>
@@ -231,6 +231,7 @@ namespace Microsoft.Exchange.WebServices.Data
     /// </summary>
     public class Item
     {
+        protected ExchangeService m_Service;
         protected string m_Path;
         protected Dictionary<string, string> m_Fields;
 
@@ -238,7 +239,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public string Subject { get; protected set; }
         public MimeContent MimeContent { get; private set; }
 
-        internal static Item FromFile(string p_Path)
+        internal static Item FromFile(ExchangeService p_Service, string p_Path)
         {
             string l_Ext = Path.GetExtension(p_Path).ToLowerInvariant();
             Dictionary<string, string> l_Fields = ReadFields(p_Path, l_Ext == ".eml" ? ':' : ';');
@@ -253,6 +254,7 @@ namespace Microsoft.Exchange.WebServices.Data
                 l_Item = new Contact(l_Fields);
             else
                 return null;
+            l_Item.m_Service = p_Service;
             l_Item.m_Path = p_Path;
             return l_Item;
         }
@@ -262,6 +264,7 @@ namespace Microsoft.Exchange.WebServices.Data
         /// </summary>
         public void Load(PropertySet p_PropertySet)
         {
+            m_Service.MailboxPath();
             MimeContent = new MimeContent { Content = File.ReadAllBytes(m_Path) };
         }
 

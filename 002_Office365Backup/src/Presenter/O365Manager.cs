@@ -110,6 +110,11 @@ namespace Office365Backup.Presenter
         private bool m_IsMailboxComplete;
 
         /// <summary>
+        /// Thread that writes the items of the current mailbox
+        /// </summary>
+        private Thread m_WriterThread;
+
+        /// <summary>
         /// Constructor of the O365 manager class
         /// </summary>
         internal O365Manager()
@@ -532,6 +537,9 @@ namespace Office365Backup.Presenter
         {
             try
             {
+                m_IsMailboxComplete = true;
+                if (m_WriterThread != null)
+                    m_WriterThread.Join();
                 if (eveMailboxComplete != null)
                     eveMailboxComplete(p_Mailbox);
             }
@@ -637,7 +645,7 @@ namespace Office365Backup.Presenter
                 bgWorkerWriter.DoWork -= new System.ComponentModel.DoWorkEventHandler(bgWorkerWriter_DoWork);
                 bgWorkerWriter.DoWork += new System.ComponentModel.DoWorkEventHandler(bgWorkerWriter_DoWork);
                 bgWorkerWriter.WorkerSupportsCancellation = true;
-                bgWorkerWriter.RunWorkerAsync(p_mailboxID);              
+                bgWorkerWriter_DoWork(bgWorkerWriter, new DoWorkEventArgs(p_mailboxID));              
 
             }
             catch (Exception ex)
@@ -770,8 +778,9 @@ namespace Office365Backup.Presenter
 
             try
             {
-                Thread t = new Thread(DeQueItems);
-                t.Start();
+                m_WriterThread = new Thread(DeQueItems);
+                m_WriterThread.IsBackground = true;
+                m_WriterThread.Start();
             }
             catch (Exception ex)
             {
@@ -819,7 +828,7 @@ namespace Office365Backup.Presenter
                             }
                         }
 
-                        while (Q != null && Q.Count == 0)
+                        while (Q != null && Q.Count == 0 && !m_IsMailboxComplete)
                         {
                             mr.WaitOne(500);
                         }

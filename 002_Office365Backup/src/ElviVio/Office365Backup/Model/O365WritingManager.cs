@@ -681,6 +681,17 @@ namespace Office365Backup.Model
                         else
                             FileName = p_ObjMail.SenderEmailAddress + "_" + subject;
                         break;
+
+                    case 9:
+                        if (p_ObjMail.ReceivedDateTime != DateTime.MinValue)
+                        {
+                            FileName = p_ObjMail.SenderEmailAddress + "_" + p_ObjMail.ReceivedDateTime.Day.ToString() + "_" + p_ObjMail.ReceivedDateTime.Month.ToString() + "_" + p_ObjMail.ReceivedDateTime.Year.ToString() + "_" + subject;
+                        }
+                        else
+                        {
+                            FileName = p_ObjMail.SenderEmailAddress + "_" + p_ObjMail.SentOn.Day.ToString() + "_" + p_ObjMail.SentOn.Month.ToString() + "_" + p_ObjMail.SentOn.Year.ToString() + "_" + subject;
+                        }
+                        break;
                 }
                 NewFileName = RemoveInvalidChar(FileName.Replace(':', '_').Replace('\\', '_'));
                 strfinalPath = strfinalPath + "\\" + NewFileName + ".eml";
