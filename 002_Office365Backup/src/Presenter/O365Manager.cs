@@ -538,8 +538,8 @@ namespace Office365Backup.Presenter
             try
             {
                 m_IsMailboxComplete = true;
-                if (m_WriterThread != null)
-                    m_WriterThread.Join();
+                while (m_WriterThread != null && m_WriterThread.IsAlive && !MessageClass.IsPause)
+                    m_WriterThread.Join(100);
                 if (eveMailboxComplete != null)
                     eveMailboxComplete(p_Mailbox);
             }
@@ -828,7 +828,7 @@ namespace Office365Backup.Presenter
                             }
                         }
 
-                        while (Q != null && Q.Count == 0 && !m_IsMailboxComplete)
+                        while (Q != null && Q.Count == 0 && !(m_IsMailboxComplete && !MessageClass.IsPause))
                         {
                             mr.WaitOne(500);
                         }

@@ -145,7 +145,7 @@ namespace TORTEZA.Office365Reader
             {
                 for (; m_IntMailboxIndex < l_LstUsers.Count; m_IntMailboxIndex++)
                 {
-                    if (!ReadMailbox(l_LstUsers[m_IntMailboxIndex]))
+                    if (m_IsStop || !ReadMailbox(l_LstUsers[m_IntMailboxIndex]))
                     {
                         m_StrLastErrorCode = " Unknown error.";
                         return;
