@@ -150,11 +150,6 @@ namespace Microsoft.Exchange.WebServices.Data
         public string UniqueId { get; internal set; }
     }
 
-    public class ItemId
-    {
-        public string UniqueId { get; internal set; }
-    }
-
     /// <summary>
     /// A mailbox folder: a directory of the store
     /// </summary>
@@ -235,7 +230,6 @@ namespace Microsoft.Exchange.WebServices.Data
         protected string m_Path;
         protected Dictionary<string, string> m_Fields;
 
-        public ItemId Id { get { return new ItemId { UniqueId = Path.GetFullPath(m_Path) }; } }
         public string Subject { get; protected set; }
         public MimeContent MimeContent { get; private set; }
 
@@ -337,21 +331,17 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class Contact : Item
     {
-        public string DisplayName { get; private set; }
-
         internal Contact(Dictionary<string, string> p_Fields)
         {
-            Subject = DisplayName = Field(p_Fields, "FN");
+            Subject = Field(p_Fields, "FN");
         }
     }
 
     public class ContactGroup : Item
     {
-        public string DisplayName { get; private set; }
-
         internal ContactGroup(Dictionary<string, string> p_Fields)
         {
-            Subject = DisplayName = Field(p_Fields, "FN");
+            Subject = Field(p_Fields, "FN");
         }
     }
 }
