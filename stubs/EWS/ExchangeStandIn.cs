@@ -312,7 +312,7 @@ namespace Microsoft.Exchange.WebServices.Data
             Subject = Field(p_Fields, "Subject");
             string l_From = Field(p_Fields, "From");
             int l_Open = l_From.IndexOf('<');
-            From = l_Open < 0 ? new EmailAddress { Address = l_From }
+            From = l_From.Length == 0 ? null : l_Open < 0 ? new EmailAddress { Address = l_From }
                 : new EmailAddress { Name = l_From.Substring(0, l_Open).Trim().Trim('"'), Address = l_From.Substring(l_Open + 1).TrimEnd('>') };
             DateTimeSent = DateTimeReceived = Date(Field(p_Fields, "Date"));
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Office365Backup.Common;
 using Office365Backup.Model;
 using Office365Backup.Presenter;
@@ -31,6 +32,7 @@ namespace Office365Backup.Tests
         {
             string l_Store = NewStoreWithInbox();
             TestStore.Mail(TestStore.Folder(l_Store, TestStore.User, "Archive"), "1", "Old", new DateTime(2020, 1, 1));
+            File.WriteAllText(Path.Combine(l_Store, Inbox, "4.eml"), "Subject: Plan draft\r\nDate: Mon, 01 Jun 2026 10:00:00 GMT\r\n\r\nNo sender yet\r\n");
             TestStore.SignIn(TestStore.User);
             CommonCollection.SelectedFolders.Remove(TestStore.Key(TestStore.User, "Archive"));
             BackupParam l_Param = TestStore.Param(TestStore.NewFolder(), BackupParam.BackupOptionEnum.EML);
@@ -42,7 +44,7 @@ namespace Office365Backup.Tests
             l_Manager.InitializeBackup(l_Param, null);
 
             Assert.True(l_IsComplete);
-            Assert.Equal(new[] { Inbox + "Budget_2025_12_9.eml", Inbox + "Lunch_2026_4_15.eml", Inbox + "Projects/Kickoff_2026_5_7.eml",
+            Assert.Equal(new[] { Inbox + "Budget_2025_12_9.eml", Inbox + "Lunch_2026_4_15.eml", Inbox + "Plan draft_2026_6_1.eml", Inbox + "Projects/Kickoff_2026_5_7.eml",
                 Inbox + "Quarterly report_2026_3_2.eml" }, TestStore.Files(l_Param.destinationPath));
             Assert.Equal(File.ReadAllText(Path.Combine(l_Store, Inbox, "2.eml")), File.ReadAllText(Path.Combine(l_Param.destinationPath, Inbox, "Lunch_2026_4_15.eml")));
         }
@@ -59,6 +61,26 @@ namespace Office365Backup.Tests
             new O365Manager().InitializeBackup(l_Param, null);
 
             Assert.Equal(new[] { Inbox + "Lunch.eml", Inbox + "Quarterly report.eml" }, TestStore.Files(l_Param.destinationPath));
+        }
+
+        [Fact]
+        public void BackupWhoseReadingFailsEndsAndIsReportedIncomplete()
+        {
+            NewStoreWithInbox();
+            TestStore.SignIn(TestStore.User);
+            BackupParam l_Param = TestStore.Param(TestStore.NewFolder(), BackupParam.BackupOptionEnum.EML);
+            string l_TempFolder = Path.Combine(Path.GetDirectoryName(typeof(O365Manager).Assembly.Location), "TORTEZATemp");
+            O365Manager l_Manager = new O365Manager();
+            l_Manager.m_ReadManager = new O365ReadingManager();
+            l_Manager.m_ReadManager.eve_ReaderMailFound += o => Directory.Delete(l_TempFolder, true);
+            bool? l_IsComplete = null;
+            l_Manager.eveBackupComplete += s => l_IsComplete = s;
+
+            Thread l_Backup = new Thread(() => l_Manager.InitializeBackup(l_Param, null)) { IsBackground = true };
+            l_Backup.Start();
+
+            Assert.True(l_Backup.Join(30000));
+            Assert.False(l_IsComplete);
         }
 
         [Fact]
@@ -96,6 +118,22 @@ namespace Office365Backup.Tests
             l_Writer.AddItem(NewMail("Report", new DateTime(2026, 3, 2)), l_Destination);
 
             Assert.Equal(Inbox + p_ExpectedName + ".eml", Assert.Single(TestStore.Files(l_Destination)));
+        }
+
+        [Theory]
+        [InlineData(190, "CDTPL/Quar.eml")]
+        [InlineData(196, "Quarterly report.eml")]
+        public void MailWhosePathIsTooLongIsWrittenUnderAShorterPath(int p_DestinationLength, string p_ExpectedFile)
+        {
+            string l_Destination = TestStore.NewFolder();
+            l_Destination = Path.Combine(l_Destination, new string('d', p_DestinationLength - l_Destination.Length - 1));
+            O365WritingManager l_Writer = new O365WritingManager();
+            l_Writer.m_BackupOptionEnum = BackupParam.BackupOptionEnum.EML;
+            l_Writer.m_SelectedNamingIndex = (int)BackupParam.NamingConvention.Subject;
+
+            l_Writer.AddItem(NewMail("Quarterly report", DateTime.MinValue), l_Destination);
+
+            Assert.Equal(p_ExpectedFile, Assert.Single(TestStore.Files(l_Destination)));
         }
 
         [Fact]

@@ -97,5 +97,37 @@ namespace Office365Backup.Tests
             Assert.Equal(new[] { "alex@contoso.com.pst", "lee@contoso.com.pst" }, TestStore.Files(l_Param.destinationPath));
             Assert.Equal(6, Records(l_Param.destinationPath, "lee@contoso.com", "ITEM").Length);
         }
+
+        [Fact]
+        public void MailboxThatFailsMidFolderLeavesTheNextMailboxWhole()
+        {
+            string l_Store = TestStore.NewStore();
+            TestStore.Folder(l_Store, TestStore.User, "Inbox");
+            AddMailbox(l_Store, "alex@contoso.com");
+            AddMailbox(l_Store, "lee@contoso.com");
+            MessageClass.AppImpersonation = true;
+            BackupParam l_Param = TestStore.Param(TestStore.NewFolder(), BackupParam.BackupOptionEnum.PST);
+            O365Manager l_Manager = new O365Manager();
+            l_Manager.m_ReadManager = new O365ReadingManager();
+            string l_Alex = Path.Combine(l_Store, "alex@contoso.com");
+            l_Manager.m_ReadManager.eve_ReaderMailFound += o => { if (Directory.Exists(l_Alex)) Directory.Delete(l_Alex, true); };
+
+            Dictionary<string, int[]> l_Counts = BackupToPst(l_Param, new List<string> { "alex@contoso.com", "lee@contoso.com" }, l_Manager);
+
+            Assert.Equal(new[] { 0, 2, 2, 2 }, l_Counts["lee@contoso.com"]);
+        }
+
+        [Fact]
+        public void PstForADestinationOnAShareIsWrittenOnTheShare()
+        {
+            AddMailbox(TestStore.NewStore(), TestStore.User);
+            TestStore.SignIn(TestStore.User);
+            string l_Destination = TestStore.NewFolder();
+            BackupParam l_Param = TestStore.Param(@"\\" + l_Destination.TrimStart('/').Replace('/', '\\'), BackupParam.BackupOptionEnum.PST);
+
+            BackupToPst(l_Param, null, new O365Manager());
+
+            Assert.Equal(new[] { TestStore.User + ".pst" }, TestStore.Files(l_Destination));
+        }
     }
 }

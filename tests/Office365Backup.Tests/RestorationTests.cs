@@ -39,6 +39,10 @@ namespace Office365Backup.Tests
             Assert.Equal(new[] { "Inbox", "Sent Items" }, l_Store.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal("Projects", Assert.Single(l_Store.Nodes[0].Nodes.Cast<TreeNode>()).Text);
             Assert.Equal(TestStore.Key(TestStore.User, "Sent Items"), l_Store.Nodes[1].Tag);
+            string[] l_Inbox = { TestStore.Key(TestStore.User, "Inbox"), TestStore.Key(TestStore.User, @"Inbox\Projects") };
+            Assert.Equal(l_Inbox.Concat(new[] { TestStore.Key(TestStore.User, "Sent Items") }), CommonCollection.SelectedFoldersPST.Keys);
+            l_Store.Nodes[1].Checked = false;
+            Assert.Equal(l_Inbox, CommonCollection.SelectedFoldersPST.Keys);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Data;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Office365Backup.Common;
 using Office365Backup.Presenter;
@@ -26,6 +27,21 @@ namespace Office365Backup.Tests
             Assert.Equal(4, CommonCollection.SelectedFolders.Count);
             l_Root.Nodes[0].Checked = false;
             Assert.Equal(new[] { TestStore.Key(TestStore.User, "Sent Items") }, CommonCollection.SelectedFolders.Keys);
+        }
+
+        [Fact]
+        public void FolderWithMoreThanAThousandSubfoldersListsThemAll()
+        {
+            string l_Store = TestStore.NewStore();
+            for (int i = 0; i < 1001; i++)
+                TestStore.Folder(l_Store, TestStore.User, "Inbox/" + i.ToString("0000"));
+
+            Thread l_SignIn = new Thread(() => TestStore.SignIn(TestStore.User)) { IsBackground = true };
+            l_SignIn.Start();
+
+            Assert.True(l_SignIn.Join(60000));
+            Assert.Equal(1002, CommonCollection.folderPathCollection.Count);
+            Assert.Contains(TestStore.Key(TestStore.User, @"Inbox\1000"), CommonCollection.folderPathCollection.Keys);
         }
 
         [Fact]

@@ -211,13 +211,13 @@ namespace Office365Backup.Presenter
                 {
                     if (!MessageClass.IsPause && !MessageClass.IsStop)
                     {                        
-                        while (!m_IsMailboxComplete)
+                        while (!m_IsMailboxComplete && m_ReadManager.m_StrLastErrorCode == " Download completed successfully.")
                         {
                             
                         }
 
                         if (eveBackupComplete != null)
-                            eveBackupComplete(true);
+                            eveBackupComplete(m_IsMailboxComplete);
                     }
                 }
                 catch (Exception Ex)
@@ -245,12 +245,12 @@ namespace Office365Backup.Presenter
             {                
                 if (!MessageClass.IsPause && !MessageClass.IsStop)
                 {
-                    while (!m_IsMailboxComplete)
+                    while (!m_IsMailboxComplete && m_ReadManager.m_StrLastErrorCode == " Download completed successfully.")
                     {
                         
                     }
                     if (eveBackupComplete != null)
-                        eveBackupComplete(true);
+                        eveBackupComplete(m_IsMailboxComplete);
                 }
             }
             catch (Exception Ex)
@@ -286,7 +286,7 @@ namespace Office365Backup.Presenter
 
                 strImpWriterDllName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\" + strWriterDllName;
                 string strTempDestinationPath = m_ObjBackParam.destinationPath + @"\" + m_StrMailboxID;
-                strTempDestinationPath = strTempDestinationPath.Trim(new Char[] { '\\' });
+                strTempDestinationPath = strTempDestinationPath.TrimEnd(new Char[] { '\\' });
                 if (m_WriteManager == null)
                     m_WriteManager = new O365WritingManager();
                 m_WriteManager.eveFileNameChanged -= new O365WritingManager.FileNameChanged(m_WriteManager_eveFileNameChanged);

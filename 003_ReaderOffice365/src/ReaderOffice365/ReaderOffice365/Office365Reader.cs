@@ -246,6 +246,7 @@ namespace TORTEZA.Office365Reader
             {
                 m_Logger.Error("ReadMailbox " + p_StrUser, ex);
                 eventItemDownloadError?.Invoke(new POCParam(), ex.Message);
+                m_IntItemIndex = 0;
             }
             m_ObjMailboxEntry = null;
             eventMailboxCompletion?.Invoke(new ClsMailboxCompletion { m_strMailboxName = p_StrUser });
@@ -326,8 +327,8 @@ namespace TORTEZA.Office365Reader
                 eGetMail?.Invoke(new Mail
                 {
                     Subject = l_objMail.Subject,
-                    SenderName = l_objMail.From.Name,
-                    SenderEmailAddress = l_objMail.From.Address,
+                    SenderName = l_objMail.From?.Name,
+                    SenderEmailAddress = l_objMail.From?.Address,
                     ReceivedDateTime = l_objMail.DateTimeReceived,
                     SentOn = l_objMail.DateTimeSent,
                     m_strFolderPath = p_objEntry.FolderPath,

@@ -699,7 +699,7 @@ namespace Office365Backup.Model
                 {
                     if (NewFileName.Length > strfinalPath.Length - 248)
                     {
-                        NewFileName = NewFileName.Substring(0, strfinalPath.Length - 240);
+                        NewFileName = NewFileName.Substring(0, NewFileName.Length - (strfinalPath.Length - 248));
                         strfinalPath = p_strDestPath + "\\" + p_ObjMail.m_strFolderPath.Trim('\\') + "\\" + NewFileName + ".eml";
                     }
                     else
@@ -708,14 +708,14 @@ namespace Office365Backup.Model
                         {
                             ExportFileInfo fileinfo1 = new ExportFileInfo();
                             fileinfo1.OriginalFileName = strfinalPath;
-                            strfinalPath = p_strDestPath;
+                            strfinalPath = p_strDestPath + "\\" + NewFileName + ".eml";
                             fileinfo1.ChangedFileName = strfinalPath;
                             if (eveFileNameChanged != null)
                                 eveFileNameChanged(fileinfo1);
                         }
                         else
                         {
-                            strfinalPath = p_strDestPath;
+                            strfinalPath = p_strDestPath + "\\" + NewFileName + ".eml";
                         }
                         
                     }

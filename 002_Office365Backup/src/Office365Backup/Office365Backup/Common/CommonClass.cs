@@ -16,6 +16,7 @@ namespace Office365Backup.Common
         internal const string MESSAGE_SELECT_FOLDER = "Please select at least one folder to back up.";
         internal const string MESSAGE_SELECT_USER = "Please select at least one user to back up.";
         internal const string MESSAGE_BACKUP_COMPLETED = "The backup is complete.";
+        internal const string MESSAGE_BACKUP_FAILED = "The backup did not complete: see Office365Backup.log.";
         internal const string MESSAGE_NO_INTERNET = "The connection is lost: the backup is paused. Click Resume when it is back.";
     }
 

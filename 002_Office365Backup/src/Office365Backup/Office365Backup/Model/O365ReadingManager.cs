@@ -434,6 +434,7 @@ namespace Office365Backup.Model
             }
             catch (Exception err)
             {
+                m_StrLastErrorCode = err.Message;
                 MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "scan", err.Message);
                 MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "scan", err.StackTrace);
 
@@ -577,7 +578,7 @@ namespace Office365Backup.Model
             try
             {
 
-                if (MessageClass.IsPause)
+                if (p_Ispause)
                 {
                     StopBackup();
                     m_IcoludReader.Serialize(this.m_StrSerializePath);
@@ -593,6 +594,7 @@ namespace Office365Backup.Model
                     m_IcoludReader.GetLastErrorCode(out m_StrLastErrorCode);
                     MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "=======Resume LastErrorCode ::  " + m_StrLastErrorCode, " ");
                 }
+                retFlag = true;
 
             }
             catch (Exception err)

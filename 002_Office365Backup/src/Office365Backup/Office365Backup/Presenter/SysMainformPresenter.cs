@@ -98,6 +98,7 @@ namespace Office365Backup.Presenter
             try
             {
                 m_UserName = p_Username;
+                m_ConnectionError = false;
                 try
                 {
                     rootFolder = Folder.Bind(p_objExchangeService, WellKnownFolderName.MsgFolderRoot);
@@ -143,7 +144,7 @@ namespace Office365Backup.Presenter
         {
             FolderView objFolderView = null;
             Folder currentFolder = null;
-            FindFoldersResults objFolders = null;
+            List<Folder> objFolders = null;
             ItemView sitesView = null;
             string PathNameWithTilde = null;
             string p_FolderName = null;
@@ -162,7 +163,7 @@ namespace Office365Backup.Presenter
                 int Offset = 0;
                 bool more = true;
                 currentFolder = p_objFolder;
-                objFolders = null;
+                objFolders = new List<Folder>();
                 while (more)
                 {
                     try
@@ -174,11 +175,11 @@ namespace Office365Backup.Presenter
                             myFolderResults = currentFolder.FindFolders(objFolderView);
                             //Persist the data
                             if (myFolderResults != null)
-                                objFolders = myFolderResults;
+                                objFolders.AddRange(myFolderResults);
                             more = myFolderResults.MoreAvailable;
 
                             if (more)
-                                objFolderView.Offset += FolderNumber;
+                                Offset += FolderNumber;
                         }
                     }
                     catch (Exception ex)
@@ -190,6 +191,7 @@ namespace Office365Backup.Presenter
                             m_ConnectionError = true;
                             return;
                         }
+                        more = false;
                     }
                 }
                 objFolderView = null;
@@ -576,6 +578,7 @@ namespace Office365Backup.Presenter
                 dgvUsers = (DataGridView)(object)tvFolders[0];             
                 FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 string[] alllines = System.IO.File.ReadAllLines(filename);
+                fs.Close();
                 if (dgvUsers.Rows.Count > 0)
                 {
                     dgvUsers.Rows.Clear();

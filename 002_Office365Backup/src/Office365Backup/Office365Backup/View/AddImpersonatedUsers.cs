@@ -39,9 +39,9 @@ namespace Office365Backup.View
 		{
 			try
 			{
-				FolderBrowserDialog l_ObjDialog = new FolderBrowserDialog();
-				if (l_ObjDialog.ShowDialog() == DialogResult.OK)
-					txtBox_Destination.Text = l_ObjDialog.SelectedPath;
+				using (FolderBrowserDialog l_ObjDialog = new FolderBrowserDialog())
+					if (l_ObjDialog.ShowDialog() == DialogResult.OK)
+						txtBox_Destination.Text = l_ObjDialog.SelectedPath;
 			}
 			catch (Exception ex)
 			{
@@ -53,7 +53,8 @@ namespace Office365Backup.View
 		{
 			try
 			{
-				new AdvanceSettings(m_ObjBackupParam).ShowDialog(this);
+				using (AdvanceSettings l_ObjSettings = new AdvanceSettings(m_ObjBackupParam))
+					l_ObjSettings.ShowDialog(this);
 			}
 			catch (Exception ex)
 			{
@@ -199,7 +200,7 @@ namespace Office365Backup.View
 			BeginInvoke(new Action(() =>
 			{
 				btn_Start.Enabled = true;
-				MessageClass.ShowAlert(MessageClass.ProductName, CommonClass.MESSAGE_BACKUP_COMPLETED, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
+				MessageClass.ShowAlert(MessageClass.ProductName, p_Status ? CommonClass.MESSAGE_BACKUP_COMPLETED : CommonClass.MESSAGE_BACKUP_FAILED, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
 			}));
 		}
 

@@ -319,6 +319,7 @@ namespace Office365Backup.View
 						bgWorker.RunWorkerAsync ();//runbworkeraysnc
 						
 					}
+					openFileDialog.Dispose();
 
 			}
 			catch (Exception ex)
@@ -424,6 +425,8 @@ namespace Office365Backup.View
 				{
 					TreeNode m_Node = null;
 					m_Node = e.Node;
+					if (m_Node.Tag != null)
+						CommonCollection.SelectedFoldersPST.Remove(m_Node.Tag.ToString());
 
 					if (m_Node.Nodes.Count > 0)
 					{
@@ -440,6 +443,8 @@ namespace Office365Backup.View
 				{
 					TreeNode m_Node = null;
 					m_Node = e.Node;
+					if (m_Node.Tag != null)
+						CommonCollection.SelectedFoldersPST[m_Node.Tag.ToString()] = m_Node.Name;
 
 					if (m_Node.Nodes.Count > 0)
 					{
