@@ -378,8 +378,8 @@ namespace Office365Backup.Model
             }
             catch (Exception err)
             {
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound", (Exception)err);
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound :: StackTrace::", (Exception)err);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound", err);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound :: StackTrace::", err);
             }
         }
 
@@ -470,8 +470,8 @@ namespace Office365Backup.Model
             }
             catch (Exception err)
             {
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound", (Exception)err);
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound :: StackTrace::", (Exception)err);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound", err);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eventContactFound :: StackTrace::", err);
             }
         }
         private void f_Reader2Obj_eventCalendarFound(AppointmentItem p_objAppointment)

@@ -428,7 +428,7 @@ namespace Office365Backup.Model
                         break;
 
                     case BackupParam.BackupOptionEnum.PST:
-                        if (p_ItemObj.GetType().Name.ToString() == "Mail")
+                        if (p_ItemObj.GetType().Name == "Mail")
                         {
                             if (MessageClass.DemoVersion)
                             {
@@ -449,7 +449,7 @@ namespace Office365Backup.Model
                             objFolderId = objMailItem.m_objMailID.m_objFolderID;
                         }
 
-                        if (p_ItemObj.GetType().Name.ToString() == "AppointmentItem")
+                        if (p_ItemObj.GetType().Name == "AppointmentItem")
                         {
                             if (MessageClass.DemoVersion)
                             {
@@ -470,7 +470,7 @@ namespace Office365Backup.Model
                             objFolderId = objAppointmentItem.Appointment_ID.m_objFolderID;
                         }
 
-                        if (p_ItemObj.GetType().Name.ToString() == "ContactItem")
+                        if (p_ItemObj.GetType().Name == "ContactItem")
                         {
                             objContactItem = (ContactItem)p_ItemObj;
                             if (MessageClass.DemoVersion)
@@ -491,7 +491,7 @@ namespace Office365Backup.Model
                             objItemParams.ShortFolderPath = p_strDestPathWithUser;
                             objFolderId = objContactItem.Contact_ID.m_objFolderID;
                         }
-                        if (p_ItemObj.GetType().Name.ToString() == "DistListItem")
+                        if (p_ItemObj.GetType().Name == "DistListItem")
                         {
                             objDistObj = (DistListItem)p_ItemObj;
 

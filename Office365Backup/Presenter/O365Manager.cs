@@ -157,11 +157,10 @@ namespace Office365Backup.Presenter
                 try
                 {
                     TORTEZA.Reader.Reader2.ICloudReader.ICloudReader _Reader = null;
-                    Office365Backup.Model.BackupParam BackupParam = p_ObjParam;
 
-                    string strAdminID = BackupParam.adminID;
-                    string strUserID = BackupParam.userID;
-                    string strPassWord = BackupParam.password;
+                    string strAdminID = p_ObjParam.adminID;
+                    string strUserID = p_ObjParam.userID;
+                    string strPassWord = p_ObjParam.password;
 
                     if (MessageClass.AppImpersonation && strAdminID != null)
                         _Reader = m_ReadManager.InitializeReader(strAdminID, strPassWord);
@@ -170,7 +169,7 @@ namespace Office365Backup.Presenter
 
                     if (_Reader != null)
                     {
-                        m_ReadManager.scan(_Reader, BackupParam);
+                        m_ReadManager.scan(_Reader, p_ObjParam);
                         if (!MessageClass.IsPause)
                         {
                             if (m_ReadManager.m_StrLastErrorCode == " Download completed successfully." && !MessageClass.IsStop)
@@ -846,7 +845,7 @@ namespace Office365Backup.Presenter
                         }
                         try
                         {
-                            ((GenericMessageItem)(Mail)l_O).Dispose();
+                            ((Mail)l_O).Dispose();
                         }
                         catch (Exception) { }
                         if (l_O != null)

@@ -280,7 +280,7 @@ namespace Office365Backup.Presenter
         {
             try
             {
-                System.Net.IPHostEntry i = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.Dns.GetHostEntry("www.google.com");
                 return true;
             }
             catch (Exception)
@@ -309,7 +309,7 @@ namespace Office365Backup.Presenter
                 else
                     tvFolders = ((RestorationOption)p_ObjUserConrtol).Controls.Find("trView_Folders", true);
                 tv_Folders = null;
-                tv_Folders = (TreeView)(object)tvFolders[0];                
+                tv_Folders = (TreeView)tvFolders[0];                
                 if (MessageClass.BackupMailBox &&CommonCollection.folderPathCollection != null && CommonCollection.folderPathCollection.Count > 0)
                 {
                     TempFolderCollection = CommonCollection.folderPathCollection;
@@ -494,7 +494,7 @@ namespace Office365Backup.Presenter
                 UserRow["User ID"] = f_UserName;
                 dataTable.Rows.Add(UserRow);
                 var tvFolders = m_SysMainForm.Controls.Find("dgView_Users", true);
-                DataGridView dgv_SrceUsers = (DataGridView)(object)tvFolders[0];
+                DataGridView dgv_SrceUsers = (DataGridView)tvFolders[0];
                 dgv_SrceUsers.DataSource = dataTable;
                 dgv_SrceUsers.Columns[0].Width = 50;
                 dgv_SrceUsers.Columns[1].Width = 600;
@@ -575,7 +575,7 @@ namespace Office365Backup.Presenter
                 tvFolders = null;
                 filename = ((RestorationOption)p_Object).m_StrFilePath;                
                 tvFolders = ((RestorationOption)p_Object).Controls.Find("dgView_PST", true);             
-                dgvUsers = (DataGridView)(object)tvFolders[0];             
+                dgvUsers = (DataGridView)tvFolders[0];             
                 FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 string[] alllines = System.IO.File.ReadAllLines(filename);
                 fs.Close();
@@ -606,8 +606,6 @@ namespace Office365Backup.Presenter
                                 continue;
                             }
                         }
-                        DataGridViewRow dgvRow = new DataGridViewRow();
-                        dgvRow.SetValues(true, userID, userPstPath);
                         dgvUsers.Rows.Add(true, userID, userPstPath);
                     }
                     catch (Exception ex)
