@@ -12,7 +12,7 @@ namespace TORTEZA.Reader
     public delegate void FolderFound(object p_obj);
     public delegate void MailFound(object p_obj);
     public delegate void MailboxFound(object p_obj);
-    public delegate void UpdatePercentage(int p_iPercentatge);
+    public delegate void UpdatePercentage(int p_iPercentage);
 
     public enum ScanType
     {
@@ -130,7 +130,7 @@ namespace TORTEZA.Reader.Reader2.ICloudReader
 {
     public delegate void CalendarEntry(object p_objCalendar, string p_strCalendarName, string p_Username);
     public delegate void ContactEntry(string p_strFileName, string p_strUserName, DataTable p_objContactDataTable);
-    public delegate void NetworkFailure(string p_uerName, string p_ErrorMess);
+    public delegate void NetworkFailure(string p_UserName, string p_ErrorMess);
     public delegate void ItemDownloadError(POCParam f_objPOCParam, string reason);
     public delegate void MailboxCompletion(ClsMailboxCompletion p_MailboxComplParams);
     public delegate void SetLastErrorCode(int p_errorCode);

@@ -29,9 +29,9 @@ namespace Office365Backup.Model
         internal event ReaderContactFound eve_ReaderContactFound;
         internal event ReaderMailBoxFound eve_ReaderMailBoxFound;
         internal event Folderfound eve_Folderfound;
-        internal event ReaderMailboxComplete eveMailBoxCompelte;
+        internal event ReaderMailboxComplete eveMailBoxComplete;
 
-        internal ICloudReader m_IcoludReader;
+        internal ICloudReader m_ICloudReader;
         internal DownloadParams m_ObjDownloadParam;
         internal Hashtable m_HTUserNameNReaderObj;
 
@@ -61,7 +61,7 @@ namespace Office365Backup.Model
 
         internal O365ReadingManager()
         {
-            m_IcoludReader = null;
+            m_ICloudReader = null;
             m_ObjDownloadParam = null;
             m_HTUserNameNReaderObj = null;
             m_objReaderDLLList = null;
@@ -140,7 +140,7 @@ namespace Office365Backup.Model
         /// <summary>
         /// Initialize the Reader interface object.
         /// </summary>
-        internal IReader intializeReader(string p_PSTPath)
+        internal IReader InitializePstReader(string p_PSTPath)
         {
             IReader ObjReaderInterface = null;
 
@@ -186,14 +186,14 @@ namespace Office365Backup.Model
             }
             catch (System.Reflection.ReflectionTypeLoadException notLoaded)
             {
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "intializeReader ReflectionTypeLoadException", notLoaded.Message);
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "intializeReader ReflectionTypeLoadException", notLoaded.StackTrace);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "InitializePstReader ReflectionTypeLoadException", notLoaded.Message);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "InitializePstReader ReflectionTypeLoadException", notLoaded.StackTrace);
 
             }
             catch (System.Exception err)
             {
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "intializeReader", err.Message);
-                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "intializeReader", err.StackTrace);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "InitializePstReader", err.Message);
+                MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "InitializePstReader", err.StackTrace);
             }
             return ObjReaderInterface;
         }
@@ -423,10 +423,10 @@ namespace Office365Backup.Model
                 }
             
 
-                m_IcoludReader = p_ReaderObj;
-                m_IcoludReader.Scan(objSD);
+                m_ICloudReader = p_ReaderObj;
+                m_ICloudReader.Scan(objSD);
 
-                m_IcoludReader.GetLastErrorCode(out m_StrLastErrorCode);
+                m_ICloudReader.GetLastErrorCode(out m_StrLastErrorCode);
                 MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "=======Scan LastErrorCode  = ", m_StrLastErrorCode);
 
 
@@ -452,8 +452,8 @@ namespace Office365Backup.Model
         }
         private void f_Reader2Obj_eventMailboxCompletion(ClsMailboxCompletion p_MailboxComplParams)
         {
-            if (eveMailBoxCompelte != null)
-                eveMailBoxCompelte(p_MailboxComplParams);
+            if (eveMailBoxComplete != null)
+                eveMailBoxComplete(p_MailboxComplParams);
            
         }
         private void f_Reader2Obj_eventItemDownloadError(POCParam f_objPOCParam, string reason)
@@ -478,7 +478,7 @@ namespace Office365Backup.Model
         {
         }
 
-        private void f_Reader2Obj_eveNetworkFailure(string p_uerName, string p_ErrorMess)
+        private void f_Reader2Obj_eveNetworkFailure(string p_UserName, string p_ErrorMess)
         {
         }
         private void f_Reader2Obj_eveContactEntry(string p_strFileName, string p_strUserName, DataTable p_objContactDataTable)
@@ -499,7 +499,7 @@ namespace Office365Backup.Model
                 MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "f_Reader2Obj_eveCalendarEntry::StackTrace", err.StackTrace);
             }
         }
-        private void f_Reader2Obj_eGetPercentage(int p_iPercentatge)
+        private void f_Reader2Obj_eGetPercentage(int p_iPercentage)
         {
 
         }
@@ -562,7 +562,7 @@ namespace Office365Backup.Model
 
             try
             {
-                m_IcoludReader.StopProcess();
+                m_ICloudReader.StopProcess();
             }
             catch (Exception err)
             {
@@ -581,17 +581,17 @@ namespace Office365Backup.Model
                 if (p_Ispause)
                 {
                     StopBackup();
-                    m_IcoludReader.Serialize(this.m_StrSerializePath);
+                    m_ICloudReader.Serialize(this.m_StrSerializePath);
                 }
                 else
                 {
-                    m_IcoludReader.Reset();
-                    m_IcoludReader.DeSerialize(this.m_StrSerializePath);
-                    m_IcoludReader.Resume();
+                    m_ICloudReader.Reset();
+                    m_ICloudReader.DeSerialize(this.m_StrSerializePath);
+                    m_ICloudReader.Resume();
                   
 
 
-                    m_IcoludReader.GetLastErrorCode(out m_StrLastErrorCode);
+                    m_ICloudReader.GetLastErrorCode(out m_StrLastErrorCode);
                     MessageConst.m_ExceptionLogger.LogError(O365ReadingManager.CLASS_NAME, "=======Resume LastErrorCode ::  " + m_StrLastErrorCode, " ");
                 }
                 retFlag = true;

@@ -18,17 +18,17 @@ namespace Office365Backup.Model
 {
     internal class O365WritingManager
     {
-        internal delegate void OnSucessSave(string p_UserID, int p_Count, int CoulmnInx);
+        internal delegate void OnSuccessSave(string p_UserID, int p_Count, int p_ColumnIndex);
 
         internal delegate void OnMailboxCompletion(string P_userID);
 
         internal delegate void FileNameChanged(ExportFileInfo p_FileInfo);
 
         private string m_TempPath;
-        internal string m_MaiboxID;
+        internal string m_MailboxID;
         internal IWriter m_ObjWriter;
 
-        internal event OnSucessSave eveOnSucess;
+        internal event OnSuccessSave eveOnSuccess;
 
         internal event OnMailboxCompletion eveMailboxComplete;
 
@@ -42,7 +42,7 @@ namespace Office365Backup.Model
         internal O365WritingManager()
         {
             m_TempPath = null;
-            m_MaiboxID = null;
+            m_MailboxID = null;
             m_ObjWriter = null;
 
             m_LstFolders = null;
@@ -175,23 +175,23 @@ namespace Office365Backup.Model
                 switch (itemType)
                 {
                     case ItemType.Calendar:
-                        if (eveOnSucess != null)
-                            eveOnSucess(m_MaiboxID, ++m_CalCount, 2);
+                        if (eveOnSuccess != null)
+                            eveOnSuccess(m_MailboxID, ++m_CalCount, 2);
                         break;
 
                     case ItemType.Contact:
-                        if (eveOnSucess != null)
-                            eveOnSucess(m_MaiboxID, ++m_ContCount, 3);
+                        if (eveOnSuccess != null)
+                            eveOnSuccess(m_MailboxID, ++m_ContCount, 3);
                         break;
 
                     case ItemType.DistList:
-                        if (eveOnSucess != null)
-                            eveOnSucess(m_MaiboxID, ++m_ContCount, 3);
+                        if (eveOnSuccess != null)
+                            eveOnSuccess(m_MailboxID, ++m_ContCount, 3);
                         break;
 
                     case ItemType.Mail:
-                        if (eveOnSucess != null)
-                            eveOnSucess(m_MaiboxID, ++m_MailCnt, 1);
+                        if (eveOnSuccess != null)
+                            eveOnSuccess(m_MailboxID, ++m_MailCnt, 1);
                         break;
                 }
             }
@@ -745,9 +745,9 @@ namespace Office365Backup.Model
                     MessageConst.m_ExceptionLogger.LogError("O365WritingManager", "ConvertMailToEml", exp);
                 }
 
-                if (eveOnSucess != null)
+                if (eveOnSuccess != null)
                 {
-                    eveOnSucess(m_MaiboxID, this.m_MailCnt, 1);
+                    eveOnSuccess(m_MailboxID, this.m_MailCnt, 1);
                 }
             }
             catch (Exception exp)
@@ -852,18 +852,18 @@ namespace Office365Backup.Model
                         }
                         tempPath = ShortFolderPath.TrimEnd('\\') + "\\" + filename;
 
-                        int charToBeSkiped = filename.Length;
+                        int charToBeSkipped = filename.Length;
                         if (tempPath.Length > 242)
                         {
                             while (tempPath.Length > 242)
                             {
-                                if (charToBeSkiped == 1)
+                                if (charToBeSkipped == 1)
                                 {
                                     break;
                                 }
 
-                                tempPath = ShortFolderPath.TrimEnd('\\') + "\\" + filename.Substring(0, charToBeSkiped - 1);
-                                charToBeSkiped--;
+                                tempPath = ShortFolderPath.TrimEnd('\\') + "\\" + filename.Substring(0, charToBeSkipped - 1);
+                                charToBeSkipped--;
                             }
                         }
                         tempPath = tempPath + fileExtn;

@@ -87,7 +87,7 @@ namespace Office365Backup.Presenter
         /// <summary>
         /// Queue object reference to store items
         /// </summary>
-        private Hashtable m_HTQuiueItems;
+        private Hashtable m_HTQueueItems;
 
         /// <summary>
         /// string object to hold the mailbox id value
@@ -123,13 +123,13 @@ namespace Office365Backup.Presenter
             {
                 m_WriteManager = null;
                 m_ReadManager = null;
-                m_HTQuiueItems = null;
+                m_HTQueueItems = null;
                 m_StrMailboxID = null;
                 m_UserId = null;
                 m_ObjBackParam = null;
                 m_IsMailboxComplete = false;
-                if (m_HTQuiueItems == null)
-                    m_HTQuiueItems = new System.Collections.Hashtable();
+                if (m_HTQueueItems == null)
+                    m_HTQueueItems = new System.Collections.Hashtable();
             }
             catch (Exception)
             {
@@ -175,12 +175,12 @@ namespace Office365Backup.Presenter
                             if (m_ReadManager.m_StrLastErrorCode == " Download completed successfully." && !MessageClass.IsStop)
                             {
                                 m_IsMailboxComplete = true;
-                                m_ReadManager.m_IcoludReader = null;
+                                m_ReadManager.m_ICloudReader = null;
                             }
                             if (m_ReadManager.m_StrLastErrorCode == " Unknown error." && MessageClass.IsStop)
                             {
                                 m_IsMailboxComplete = true;
-                                m_ReadManager.m_IcoludReader = null;
+                                m_ReadManager.m_ICloudReader = null;
                             }
                         }
                         
@@ -188,7 +188,7 @@ namespace Office365Backup.Presenter
                         if(m_ReadManager.m_StrLastErrorCode.Contains("Network not available."))
                         {
                             MessageClass.IsPause = true;
-                            m_ReadManager.m_IcoludReader.Serialize(m_ReadManager.m_StrSerializePath);
+                            m_ReadManager.m_ICloudReader.Serialize(m_ReadManager.m_StrSerializePath);
                             if (eveNoInternet != null)
                                 eveNoInternet(false);
                         }
@@ -278,7 +278,7 @@ namespace Office365Backup.Presenter
                 m_StrMailboxID = strMailBoxID;
 
                 Queue Q = new Queue();
-                m_HTQuiueItems.Add(strMailBoxID, Q);
+                m_HTQueueItems.Add(strMailBoxID, Q);
 
                 if (MessageClass.IsPst)
                 GetClassNameFromWriterXMLFile("PST", out strWriterClassName, out strWriterDllName);
@@ -289,12 +289,12 @@ namespace Office365Backup.Presenter
                 if (m_WriteManager == null)
                     m_WriteManager = new O365WritingManager();
                 m_WriteManager.eveFileNameChanged -= new O365WritingManager.FileNameChanged(m_WriteManager_eveFileNameChanged);
-                m_WriteManager.eveOnSucess -= new O365WritingManager.OnSucessSave(m_WriteManager_eveOnSucess);
+                m_WriteManager.eveOnSuccess -= new O365WritingManager.OnSuccessSave(m_WriteManager_eveOnSuccess);
                 m_WriteManager.eveMailboxComplete -= new O365WritingManager.OnMailboxCompletion(m_WriteManager_eveMailboxComplete);
                 m_WriteManager.eveMailboxComplete += new O365WritingManager.OnMailboxCompletion(m_WriteManager_eveMailboxComplete);
-                m_WriteManager.eveOnSucess += new O365WritingManager.OnSucessSave(m_WriteManager_eveOnSucess);
+                m_WriteManager.eveOnSuccess += new O365WritingManager.OnSuccessSave(m_WriteManager_eveOnSuccess);
                 m_WriteManager.eveFileNameChanged += new O365WritingManager.FileNameChanged(m_WriteManager_eveFileNameChanged);
-                m_WriteManager.m_MaiboxID = m_StrMailboxID;
+                m_WriteManager.m_MailboxID = m_StrMailboxID;
                 m_WriteManager.m_SelectedNamingIndex = m_ObjBackParam.selectedIndex;
                 _Iwriter = (IWriter)m_WriteManager.CreateWriterObject(m_ObjBackParam.BackupOption, strImpWriterDllName, strTempDestinationPath);
 
@@ -364,19 +364,19 @@ namespace Office365Backup.Presenter
                         if (m_ReadManager.m_StrLastErrorCode == " Download completed successfully." && !MessageClass.IsStop)
                         {
                             m_IsMailboxComplete = true;
-                            m_ReadManager.m_IcoludReader = null;
+                            m_ReadManager.m_ICloudReader = null;
                         }
                         if (m_ReadManager.m_StrLastErrorCode == " Unknown error." && MessageClass.IsStop)
                         {
                             m_IsMailboxComplete = true;
-                            m_ReadManager.m_IcoludReader = null;
+                            m_ReadManager.m_ICloudReader = null;
                         }
                     }
                     //Set the internet connection error
                     if (m_ReadManager.m_StrLastErrorCode.Contains("Network not available."))
                     {
                         MessageClass.IsPause = true;
-                        m_ReadManager.m_IcoludReader.Serialize(m_ReadManager.m_StrSerializePath);
+                        m_ReadManager.m_ICloudReader.Serialize(m_ReadManager.m_StrSerializePath);
                         if (eveNoInternet != null)
                             eveNoInternet(false);
                     }
@@ -401,10 +401,10 @@ namespace Office365Backup.Presenter
         /// </summary>
         /// <param name="p_UserID"></param>
         /// <param name="p_Count"></param>
-        void m_WriteManager_eveOnSucess(string p_UserID, int p_Count, int CoulmnInx)
+        void m_WriteManager_eveOnSuccess(string p_UserID, int p_Count, int p_ColumnIndex)
         {
             if (eveUpdateCount != null)
-                eveUpdateCount(p_UserID, p_Count,CoulmnInx);
+                eveUpdateCount(p_UserID, p_Count,p_ColumnIndex);
         }
         /// <summary>
         /// triggers when the export drive is full
@@ -510,9 +510,9 @@ namespace Office365Backup.Presenter
                 m_ReadManager.eve_ReaderContactFound -= new O365ReadingManager.ReaderContactFound(m_ReadManager_eve_ReaderContactFound);
                 m_ReadManager.eve_ReaderMailBoxFound -= new O365ReadingManager.ReaderMailBoxFound(m_ReadManager_eve_ReaderMailBoxFound);
                 m_ReadManager.eve_Folderfound -= new O365ReadingManager.Folderfound(m_ReadManager_eve_Folderfound);
-                m_ReadManager.eveMailBoxCompelte -= new O365ReadingManager.ReaderMailboxComplete(m_ReadManager_eveMailBoxCompelte);
+                m_ReadManager.eveMailBoxComplete -= new O365ReadingManager.ReaderMailboxComplete(m_ReadManager_eveMailBoxComplete);
 
-                m_ReadManager.eveMailBoxCompelte += new O365ReadingManager.ReaderMailboxComplete(m_ReadManager_eveMailBoxCompelte);
+                m_ReadManager.eveMailBoxComplete += new O365ReadingManager.ReaderMailboxComplete(m_ReadManager_eveMailBoxComplete);
                 m_ReadManager.eve_Folderfound += new O365ReadingManager.Folderfound(m_ReadManager_eve_Folderfound);
                 m_ReadManager.eve_ReaderMailBoxFound += new O365ReadingManager.ReaderMailBoxFound(m_ReadManager_eve_ReaderMailBoxFound);
 
@@ -532,7 +532,7 @@ namespace Office365Backup.Presenter
         /// Event triggerd when user mailbox is completed
         /// </summary>
         /// <param name="p_Mailbox"></param>
-        void m_ReadManager_eveMailBoxCompelte(ClsMailboxCompletion p_Mailbox)
+        void m_ReadManager_eveMailBoxComplete(ClsMailboxCompletion p_Mailbox)
         {
             try
             {
@@ -544,8 +544,8 @@ namespace Office365Backup.Presenter
             }
             catch (Exception ex)
             {
-                MessageConst.m_ExceptionLogger.LogError("O365Manager", "m_ReadManager_eveMailBoxCompelte", ex);
-                MessageConst.m_ExceptionLogger.LogError("O365Manager", "m_ReadManager_eveMailBoxCompelte::StackTrace", ex.StackTrace);
+                MessageConst.m_ExceptionLogger.LogError("O365Manager", "m_ReadManager_eveMailBoxComplete", ex);
+                MessageConst.m_ExceptionLogger.LogError("O365Manager", "m_ReadManager_eveMailBoxComplete::StackTrace", ex.StackTrace);
             }
         }
 
@@ -710,14 +710,14 @@ namespace Office365Backup.Presenter
         /// <param name="p_Obj"></param>        
         private void EnqueItems(object p_Obj)
         {
-            Queue m_Queue = null;
+            Queue l_Queue = null;
             try
             {
-                m_Queue = GetQue();
-                lock (m_HTQuiueItems)
+                l_Queue = GetQue();
+                lock (m_HTQueueItems)
                 {
-                    if (m_Queue != null)
-                        m_Queue.Enqueue(p_Obj);
+                    if (l_Queue != null)
+                        l_Queue.Enqueue(p_Obj);
                     else
                         MessageConst.m_ExceptionLogger.LogError("O365Manager", "EnqueItems", "======QUEUE IS NULL=====");
                 }                                
@@ -741,9 +741,9 @@ namespace Office365Backup.Presenter
             Queue Q = null;
             try
             {
-                if (m_HTQuiueItems.ContainsKey(m_StrMailboxID))
+                if (m_HTQueueItems.ContainsKey(m_StrMailboxID))
                 {
-                    Q = (Queue)m_HTQuiueItems[m_StrMailboxID];
+                    Q = (Queue)m_HTQueueItems[m_StrMailboxID];
                 }
             }
             catch (Exception e1)
@@ -760,7 +760,7 @@ namespace Office365Backup.Presenter
             {
                 if (m_ReadManager == null)
                     m_ReadManager = new O365ReadingManager();
-                m_ReadManager.intializeReader(p_PSTpath);               
+                m_ReadManager.InitializePstReader(p_PSTpath);               
             }
             catch (Exception Ex)
             {
@@ -801,8 +801,8 @@ namespace Office365Backup.Presenter
             {
                 strPath = m_ObjBackParam.destinationPath;
 
-                if (m_HTQuiueItems.ContainsKey(m_StrMailboxID))
-                    Q = (Queue)m_HTQuiueItems[m_StrMailboxID];
+                if (m_HTQueueItems.ContainsKey(m_StrMailboxID))
+                    Q = (Queue)m_HTQueueItems[m_StrMailboxID];
 
                 while (true)
                 {
@@ -831,7 +831,7 @@ namespace Office365Backup.Presenter
                         {
                             mr.WaitOne(500);
                         }
-                        lock (m_HTQuiueItems)
+                        lock (m_HTQueueItems)
                         {
                             if (Q.Count > 0)
                                 l_O = Q.Dequeue();

@@ -77,7 +77,7 @@ namespace Office365Backup.Presenter
         /// <summary>
         /// Checks the exception for connection error
         /// </summary>
-        private bool IsConnectionDisconnectedExcpetion(Exception p)
+        private bool IsConnectionDisconnectedException(Exception p)
         {
             if (p.GetType().ToString().Contains("Microsoft.Exchange.WebServices.Data.ServiceRequestException"))
             {
@@ -113,7 +113,7 @@ namespace Office365Backup.Presenter
                     {
                         MessageConst.m_ExceptionLogger.LogError(ClassName, "getMailboxFolders::======ServiceVersionException=====:: ", ex);
                         MessageConst.m_ExceptionLogger.LogError(ClassName, "getMailboxFolders", "Stack Trace :: " + ex.StackTrace);
-                        if (IsConnectionDisconnectedExcpetion(ex))
+                        if (IsConnectionDisconnectedException(ex))
                         {
                             m_ConnectionError = true;
                         }
@@ -147,9 +147,9 @@ namespace Office365Backup.Presenter
             List<Folder> objFolders = null;
             ItemView sitesView = null;
             string PathNameWithTilde = null;
-            string p_FolderName = null;
-            string p_FolderNameWithPath = null;
-            string p_FolderPath = null;
+            string folderName = null;
+            string folderNameWithPath = null;
+            string folderPath = null;
             int PageSize = 1000;
             int currentcount = 0;
             bool ifinnerloopbroked = false;
@@ -186,7 +186,7 @@ namespace Office365Backup.Presenter
                     {
                         MessageConst.m_ExceptionLogger.LogError(ClassName, " getsubfolders:while reading folder list ", ex);
                         MessageConst.m_ExceptionLogger.LogError(ClassName, "getsubfolders", "Stack Trace :: " + ex.StackTrace);
-                        if (IsConnectionDisconnectedExcpetion(ex))
+                        if (IsConnectionDisconnectedException(ex))
                         {
                             m_ConnectionError = true;
                             return;
@@ -199,9 +199,9 @@ namespace Office365Backup.Presenter
 
                 foreach (Folder folder in objFolders)
                 {
-                    p_FolderName = null;
-                    p_FolderNameWithPath = null;
-                    p_FolderPath = null;
+                    folderName = null;
+                    folderNameWithPath = null;
+                    folderPath = null;
                     PathNameWithTilde = null;
                     currentcount = 0;
                     
@@ -232,13 +232,13 @@ namespace Office365Backup.Presenter
                                 && folder.FolderClass != "IPF.Contact.GalContacts"
                                 && folder.FolderClass != "IPF.Contact.RecipientCache")
                             {                                
-                                p_FolderName = folder.DisplayName;
-                                p_FolderNameWithPath = ParentFolderPath + "\\" + p_FolderName;
-                                p_FolderPath = "\\\\" + m_UserName + "\\" + p_FolderNameWithPath + "\\";                                
-                                CommonCollection.folderPathCollection.Add(p_FolderPath, p_FolderName);
+                                folderName = folder.DisplayName;
+                                folderNameWithPath = ParentFolderPath + "\\" + folderName;
+                                folderPath = "\\\\" + m_UserName + "\\" + folderNameWithPath + "\\";                                
+                                CommonCollection.folderPathCollection.Add(folderPath, folderName);
 
                                 if (folder.ChildFolderCount > 0)
-                                    GetSubfolders(folder, p_FolderNameWithPath);
+                                    GetSubfolders(folder, folderNameWithPath);
                             }
                         }
                     }
@@ -292,7 +292,7 @@ namespace Office365Backup.Presenter
         /// <summary>
         /// Populating Treeview
         /// </summary>
-        internal void FillupTreeview(ref Object p_ObjUserConrtol)
+        internal void FillupTreeview(ref Object p_ObjUserControl)
         {
             string PathName;
             TreeNode searchNode = null;
@@ -305,9 +305,9 @@ namespace Office365Backup.Presenter
                 tvFolders = null;
                 TempFolderCollection = null;
                 if (MessageClass.BackupMailBox)
-                    tvFolders = ((AddImpersonatedUsers)p_ObjUserConrtol).Controls.Find("trView_Folders", true);
+                    tvFolders = ((AddImpersonatedUsers)p_ObjUserControl).Controls.Find("trView_Folders", true);
                 else
-                    tvFolders = ((RestorationOption)p_ObjUserConrtol).Controls.Find("trView_Folders", true);
+                    tvFolders = ((RestorationOption)p_ObjUserControl).Controls.Find("trView_Folders", true);
                 tv_Folders = null;
                 tv_Folders = (TreeView)tvFolders[0];                
                 if (MessageClass.BackupMailBox &&CommonCollection.folderPathCollection != null && CommonCollection.folderPathCollection.Count > 0)
@@ -493,8 +493,8 @@ namespace Office365Backup.Presenter
                 UserRow[" "] = imagedata;
                 UserRow["User ID"] = f_UserName;
                 dataTable.Rows.Add(UserRow);
-                var tvFolders = m_SysMainForm.Controls.Find("dgView_Users", true);
-                DataGridView dgv_SrceUsers = (DataGridView)tvFolders[0];
+                var dgvControls = m_SysMainForm.Controls.Find("dgView_Users", true);
+                DataGridView dgv_SrceUsers = (DataGridView)dgvControls[0];
                 dgv_SrceUsers.DataSource = dataTable;
                 dgv_SrceUsers.Columns[0].Width = 50;
                 dgv_SrceUsers.Columns[1].Width = 600;
@@ -509,14 +509,14 @@ namespace Office365Backup.Presenter
         /// <summary>
         /// GetPSTFolderscollection- To get the folders collection of a PST
         /// </summary>
-        /// <param name="m_StrPstFilePath"></param>
-        internal void GetPSTFolderscollection(string m_StrPstFilePath)
+        /// <param name="p_StrPstFilePath"></param>
+        internal void GetPSTFolderscollection(string p_StrPstFilePath)
         {
             try
             {
 
                 O365ReadingManager readermanager = new O365ReadingManager();
-                TORTEZA.Reader.IReader gettingFolder = readermanager.intializeReader(m_StrPstFilePath);
+                TORTEZA.Reader.IReader gettingFolder = readermanager.InitializePstReader(p_StrPstFilePath);
                 if (gettingFolder != null)
                 {
                     ScanParams objScanParams = new ScanParams(ScanType.NONE, 1, Mode.MOUNTING, null);
@@ -567,15 +567,15 @@ namespace Office365Backup.Presenter
         /// <param name="p_Object"></param>
         internal void Readcsv(ref Object p_Object)
         {
-            System.Windows.Forms.Control[] tvFolders = null;
+            System.Windows.Forms.Control[] dgvControls = null;
             string filename = null;
             DataGridView dgvUsers;
             try
             {
-                tvFolders = null;
+                dgvControls = null;
                 filename = ((RestorationOption)p_Object).m_StrFilePath;                
-                tvFolders = ((RestorationOption)p_Object).Controls.Find("dgView_PST", true);             
-                dgvUsers = (DataGridView)tvFolders[0];             
+                dgvControls = ((RestorationOption)p_Object).Controls.Find("dgView_PST", true);             
+                dgvUsers = (DataGridView)dgvControls[0];             
                 FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 string[] alllines = System.IO.File.ReadAllLines(filename);
                 fs.Close();
@@ -588,9 +588,9 @@ namespace Office365Backup.Presenter
                     try
                     {
                         string userID = string.Empty;
-                        string[] alllines1 = user.Split(',');
-                        userID = alllines1[0];
-                        string userPstPath = alllines1[1];
+                        string[] columns = user.Split(',');
+                        userID = columns[0];
+                        string userPstPath = columns[1];
                         if (string.IsNullOrEmpty(userID))
                             continue;
                         //Check for Email id is valid.

@@ -24,7 +24,7 @@ namespace Office365Backup.View
 		#region variables declaration
 		internal string m_StrFilePath = null;
 		internal ProgressImage m_ObjProgressImage = null;
-		internal SysMainformPresenter m_ObjSysMainPresneter = null;
+		internal SysMainformPresenter m_ObjSysMainPresenter = null;
 		private BackgroundWorker bgWorker;
 		private BackgroundWorker m_BgWorkerSelect;
 		internal AdvanceSettings objAdvSettings=null;
@@ -337,11 +337,11 @@ namespace Office365Backup.View
 				object obj = this;
 				if (!MessageClass.AppImpersonation)
 				{
-					m_ObjSysMainPresneter.FillupTreeview(ref  obj);
+					m_ObjSysMainPresenter.FillupTreeview(ref  obj);
 				}
 				else
 				{
-					m_ObjSysMainPresneter.Readcsv(ref obj);
+					m_ObjSysMainPresenter.Readcsv(ref obj);
 				}
 				
 				m_ObjProgressImage.Close();
@@ -386,7 +386,7 @@ namespace Office365Backup.View
 				bgWorker.ReportProgress(0);
 				if (!MessageClass.AppImpersonation)
 				{
-					m_ObjSysMainPresneter.GetPSTFolderscollection(m_StrFilePath);
+					m_ObjSysMainPresenter.GetPSTFolderscollection(m_StrFilePath);
 				}
 			}
 
@@ -423,36 +423,36 @@ namespace Office365Backup.View
 			{
 				if (!(e.Node.Checked))
 				{
-					TreeNode m_Node = null;
-					m_Node = e.Node;
-					if (m_Node.Tag != null)
-						CommonCollection.SelectedFoldersPST.Remove(m_Node.Tag.ToString());
+					TreeNode node = null;
+					node = e.Node;
+					if (node.Tag != null)
+						CommonCollection.SelectedFoldersPST.Remove(node.Tag.ToString());
 
-					if (m_Node.Nodes.Count > 0)
+					if (node.Nodes.Count > 0)
 					{
-						foreach (TreeNode m_NodeChild in m_Node.Nodes)
+						foreach (TreeNode childNode in node.Nodes)
 						{
-							m_NodeChild.Checked = false;
+							childNode.Checked = false;
 
-							if (CommonCollection.SelectedFoldersPST.ContainsKey(m_NodeChild.Tag.ToString()))
-								CommonCollection.SelectedFoldersPST.Remove(m_NodeChild.Tag.ToString());
+							if (CommonCollection.SelectedFoldersPST.ContainsKey(childNode.Tag.ToString()))
+								CommonCollection.SelectedFoldersPST.Remove(childNode.Tag.ToString());
 						}
 					}
 				}
 				else
 				{
-					TreeNode m_Node = null;
-					m_Node = e.Node;
-					if (m_Node.Tag != null)
-						CommonCollection.SelectedFoldersPST[m_Node.Tag.ToString()] = m_Node.Name;
+					TreeNode node = null;
+					node = e.Node;
+					if (node.Tag != null)
+						CommonCollection.SelectedFoldersPST[node.Tag.ToString()] = node.Name;
 
-					if (m_Node.Nodes.Count > 0)
+					if (node.Nodes.Count > 0)
 					{
-						foreach (TreeNode m_NodeChild in m_Node.Nodes)
+						foreach (TreeNode childNode in node.Nodes)
 						{
-							m_NodeChild.Checked=true;
-							if (!CommonCollection.SelectedFoldersPST.ContainsKey(m_NodeChild.Tag.ToString()))
-								CommonCollection.SelectedFoldersPST.Add(m_NodeChild.Tag.ToString(), m_NodeChild.Name);
+							childNode.Checked=true;
+							if (!CommonCollection.SelectedFoldersPST.ContainsKey(childNode.Tag.ToString()))
+								CommonCollection.SelectedFoldersPST.Add(childNode.Tag.ToString(), childNode.Name);
 						}
 					}
 				}

@@ -80,7 +80,7 @@ namespace Office365Backup.View
         private void ShowRestorationView()
         {
             RestorationOption l_ObjRestoration = new RestorationOption();
-            l_ObjRestoration.m_ObjSysMainPresneter = m_ObjSysMainPresenter;
+            l_ObjRestoration.m_ObjSysMainPresenter = m_ObjSysMainPresenter;
             l_ObjRestoration.Dock = DockStyle.Fill;
             l_ObjRestoration.eveLoadPreviousView += () => LoadLoginView(l_ObjRestoration);
             this.Controls.Add(l_ObjRestoration);

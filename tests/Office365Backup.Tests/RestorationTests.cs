@@ -27,7 +27,7 @@ namespace Office365Backup.Tests
                 l_Writer.AddFolder(new Folder { m_folderPath = TestStore.Key(TestStore.User, l_Folder), m_strFolderName = l_Folder.Split('\\').Last() });
             SysMainformPresenter l_Presenter = new SysMainformPresenter(null);
             RestorationOption l_View = new RestorationOption();
-            l_View.m_ObjSysMainPresneter = l_Presenter;
+            l_View.m_ObjSysMainPresenter = l_Presenter;
             object l_Control = l_View;
 
             l_Presenter.GetPSTFolderscollection(l_PstPath);
