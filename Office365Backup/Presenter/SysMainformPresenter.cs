@@ -145,14 +145,9 @@ namespace Office365Backup.Presenter
             FolderView objFolderView = null;
             Folder currentFolder = null;
             List<Folder> objFolders = null;
-            ItemView sitesView = null;
-            string PathNameWithTilde = null;
             string folderName = null;
             string folderNameWithPath = null;
             string folderPath = null;
-            int PageSize = 1000;
-            int currentcount = 0;
-            bool ifinnerloopbroked = false;
             try
             {
                 if (!CheckInternetConnection())
@@ -202,18 +197,13 @@ namespace Office365Backup.Presenter
                     folderName = null;
                     folderNameWithPath = null;
                     folderPath = null;
-                    PathNameWithTilde = null;
-                    currentcount = 0;
                     
-                    PropertyDefinitionBase property = Microsoft.Exchange.WebServices.Data.ItemSchema.Id;
-                
                     try
                     {
                         if (!CheckInternetConnection())
                         {
                             break;
                         }
-                        sitesView = new ItemView(PageSize + 1, currentcount);
                         if (folder != null)
                         {                            
                             if (m_ConnectionError)

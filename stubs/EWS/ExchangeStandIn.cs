@@ -85,7 +85,6 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public static class ItemSchema
     {
-        public static readonly PropertyDefinitionBase Id = new PropertyDefinitionBase();
         public static readonly PropertyDefinitionBase MimeContent = new PropertyDefinitionBase();
     }
 
